@@ -1,0 +1,120 @@
+using System;
+using System.Windows.Automation;
+using MS.Internal.Automation;
+
+namespace System.Windows.Automation
+{
+    /// <summary>
+    /// A range of text between a start and an end text pointer.
+    /// </summary>
+    public class AutomationTextRange
+    {
+
+        /// <summary>
+        /// AutomationTextRange
+        /// </summary>
+        public AutomationTextRange(AutomationTextPointer start, AutomationTextPointer end, System.Windows.Automation.InteropProvider.ITextInteropProvider text)
+        {
+            // Start and end are required, but the text provider is not checked. The pointers are
+            // stored as given, not cloned, so moving either one later changes this range.
+            if( start == null)
+            {
+                throw new ArgumentNullException("start");
+            }
+            if( end == null)
+            {
+                throw new ArgumentNullException("end");
+            }
+            
+            _start  = start;
+            _end    = end;
+         
+            _text   = text;
+        }
+
+        /// <summary>
+        /// AutomationTextRange
+        /// </summary>
+        public AutomationTextRange(System.Windows.Automation.InteropProvider.TextPointerPair textPointerPair, System.Windows.Automation.InteropProvider.ITextInteropProvider text) 
+        {           
+            if (textPointerPair == null)
+            {
+                throw new ArgumentNullException("textPointerPair");
+            }
+
+            // Pointers built from a pair use the one-argument constructor and hold no text
+            // provider. Only the range keeps it.
+            this._start = new AutomationTextPointer( textPointerPair.Start);
+            this._end   = new AutomationTextPointer( textPointerPair.End);
+            this._text = text;
+        }
+
+        /// <summary>
+        ///  Clone
+        /// </summary>
+        public object Clone()
+        {
+            // The clone shares the same pointer objects, so moving a pointer affects both ranges.
+            return new AutomationTextRange(_start, _end, _text);
+        }
+
+        /// <summary>
+        /// GetAttributeValue
+        /// </summary>
+        public object GetAttributeValue(AutomationTextAttribute idAttribute)
+        {
+            return null;
+        }
+
+
+        /// <summary>
+        /// GetText
+        /// </summary>
+        public string GetText(int maxLength)
+        {
+            // Reads from start up to end under start's Read assert. A negative maxLength throws
+            // ArgumentOutOfRangeException there.
+            return _start.GetText(maxLength, _end);
+        }
+
+
+        /// <summary>
+        /// Scroll the parent content so the range is visible
+        /// </summary>
+        public bool ScrollIntoView(bool alignToTop)
+        {
+            System.Windows.Automation.InteropProvider.TextPointerPair textPointerPair = new System.Windows.Automation.InteropProvider.TextPointerPair(this._start.ITextPointer, this._end.ITextPointer);
+            // Scrolls through the range's own text provider, not the pointers'.
+            return _text.ScrollIntoView(textPointerPair, alignToTop);
+        }
+
+        /// <summary>
+        /// Start
+        /// </summary>
+        public AutomationTextPointer Start 
+        {
+            get
+            {
+                return _start;
+            }
+        }
+
+        /// <summary>
+        /// End
+        /// </summary>
+        public AutomationTextPointer End 
+        {
+            get
+            {
+                return _end;
+            }
+        }
+
+
+        private System.Windows.Automation.InteropProvider.ITextInteropProvider _text;
+
+        private AutomationTextPointer _start;
+        
+        private AutomationTextPointer _end; 
+    }// End of class
+} // namespace System.Windows.Automation
