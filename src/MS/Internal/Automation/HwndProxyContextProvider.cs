@@ -131,7 +131,7 @@ namespace MS.Internal.Automation
                 if (rawElStartingPoint is RawElementProviderWrapper)
                 {
                     // Unwrap on the client side
-                    rawElStartingPoint = ((LockBox)((RawElementProviderWrapper)rawElStartingPoint).BaseRawElementProvider).Unwrap();
+                    rawElStartingPoint = ((LockBox)((IRawElementProvider)rawElStartingPoint).BaseRawElementProvider).Unwrap();
                 }
 
                 // Any other provider type throws InvalidCastException; only window elements of

@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Security.Permissions;
 using System.Windows;
 using MS.Internal.Automation;
-using MS.Internal.AutomationProxies;
 
 using Accessibility;  // For IAccessible
-using MS.Win32.Accessibility;
 using MS.Win32;
 
 using UmsAutomation = System.Windows.Automation;
-using UmsAutomationProxy = System.Windows.Automation.Proxy;
 using UmsProvider = System.Windows.Automation.InteropProvider;
-using UmsPeers = System.Windows.Automation.Peers;
 
 namespace System.Windows.Automation
 {

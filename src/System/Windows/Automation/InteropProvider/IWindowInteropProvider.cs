@@ -1,9 +1,18 @@
+using System;
 using System.Windows;
 using System.Security;
 using System.Security.Permissions;
+using System.Windows.Automation.InteropProvider;
+using System.Windows.Automation;
+using System.Runtime.InteropServices;
 
 namespace System.Windows.Automation.InteropProvider
 {
+    //
+    // Provider interface for a control that supports Window state operations.
+    // This interface is used as a private interface between UI Automation
+    // providers and core UI Automation, and is not for public use.
+    //
     /// <summary>
     /// Implemented by UI items that act as windows. One specific app 
     /// could have many different types of windows, for e.g. you could
@@ -13,6 +22,12 @@ namespace System.Windows.Automation.InteropProvider
     /// other properties like position, state, etc. Note that this is not 
     /// typically implemented by admin UI items like menus, toolbars, etc.
     /// </summary>
+    /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider"]/*' />
+    [
+    ComVisible(true),
+    Guid("987df77b-db06-4d77-8f8a-86a9c3bb90b9"),
+    InterfaceType(ComInterfaceType.InterfaceIsIUnknown),
+    ]
     public interface IWindowInteropProvider
     {
         /// <summary>
@@ -21,12 +36,14 @@ namespace System.Windows.Automation.InteropProvider
         /// stopped changing, and the app can respond to input.
         /// </summary>
         /// <param name="milliseconds">Time (in ms) to wait for input idle</param>
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.WaitForInputIdle"]/*' />
         bool WaitForInputIdle(int milliseconds);
 
 
         /// <summary> 
         /// Closes the window.
         /// </summary>
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.Close"]/*' />
         void Close();
     
     
@@ -55,6 +72,31 @@ namespace System.Windows.Automation.InteropProvider
         /// False if the operation could not be performed.
         /// </summary>
         /// <param name="state">The visual state to set.</param>
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.SetVisualState"]/*' />
         bool SetVisualState(WindowVisualState state);
-    } 
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.Maximizable"]/*' />
+        bool Maximizable { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.Minimizable"]/*' />
+        bool Minimizable { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.Moveable"]/*' />
+        bool Moveable { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.Resizable"]/*' />
+        bool Resizable { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.IsModal"]/*' />
+        bool IsModal { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.VisualState"]/*' />
+        WindowVisualState VisualState { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.InteractionState"]/*' />
+        WindowInteractionState InteractionState { get; }
+
+        /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IWindowInteropProvider.IsTopMost"]/*' />
+        bool IsTopMost { get; }
+    }
 }

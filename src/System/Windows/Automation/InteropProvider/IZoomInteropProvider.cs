@@ -1,9 +1,17 @@
+using System;
 using System.Windows;
 using System.Security;
 using System.Security.Permissions;
+using System.Windows.Automation;
+using System.Runtime.InteropServices;
 
 namespace System.Windows.Automation.InteropProvider
 {
+	//
+	// Provider interface for a UI component that supports zoom.
+	// This interface is used as a private interface between UI Automation
+	// providers and core UI Automation, and is not for public use.
+	//
 	/// <summary>
 	/// Implemented by UI class elements that host content that can be zoomed.
 	/// This most commonly referes to editor and viewer controls and other controls that contain read-only content.
@@ -20,6 +28,12 @@ namespace System.Windows.Automation.InteropProvider
 	///  b) Also, there is a need to get doc writers, designers, testers involved in determining the zoom factor.  These people are more interested
 	///  in certain sizes of zooming rather than linear doubling.
 	///</summary>
+    /// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IZoomInteropProvider"]/*' />
+	[
+    ComVisible(true),
+    Guid("3eb8e8f4-d884-4fbd-993e-b34f9d485318"),
+    InterfaceType(ComInterfaceType.InterfaceIsIUnknown),
+    ]
 	public interface IZoomInteropProvider
 	{
 		/// <summary>
@@ -37,6 +51,7 @@ namespace System.Windows.Automation.InteropProvider
 		/// True	for success
 		/// False  for invalid operation, ie if the control does not zoom to that percentage, etc.
 		///</returns>
+		/// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IZoomInteropProvider.SetZoomPercent"]/*' />
 		bool SetZoomPercent(float percent);
 
 		/// <summary>
@@ -57,22 +72,26 @@ namespace System.Windows.Automation.InteropProvider
 		/// Scheme 4: NoZoom
 		/// </summary>
 		/// <returns>The set of supported percents.</returns>
-		float[] LimitedSupportedPercents {get;}
+		/// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IZoomInteropProvider.GetLimitedSupportedPercents"]/*' />
+		float[] GetLimitedSupportedPercents();
 		
 		/// <summary>
 		/// The maximum percentage that the control can be zoomed to.
 		/// </summary>
-		float MaximumPercent {get;}
+		/// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IZoomInteropProvider.MaximumPercent"]/*' />
+		float MaximumPercent { get; }
 		
 		/// <summary>
 		/// The minimum percentage that the control can be zoomed to.
 		/// </summary>
-		float MinimumPercent {get;}
+		/// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IZoomInteropProvider.MinimumPercent"]/*' />
+		float MinimumPercent { get; }
 		
 		
 		/// <summary>
 		/// The current zoom for the control.
 		/// </summary>
-		float CurrentPercent {get;}
+		/// <include file='Docs/AutomationElement.uex' path='docs/doc[@for="IZoomInteropProvider.CurrentPercent"]/*' />
+		float CurrentPercent { get; }
 	}	
 }
