@@ -3,7 +3,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Automation;
 using Xunit;
 
-namespace Automation.Tests
+namespace AutomationTests
 {
     public class IdentifierTests
     {

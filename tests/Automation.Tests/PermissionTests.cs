@@ -3,7 +3,7 @@ using System.Security;
 using System.Windows.Automation;
 using Xunit;
 
-namespace Automation.Tests
+namespace AutomationTests
 {
     public class PermissionTests
     {
