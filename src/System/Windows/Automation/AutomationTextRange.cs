@@ -63,7 +63,8 @@ namespace System.Windows.Automation
         /// </summary>
         public object GetAttributeValue(AutomationTextAttribute idAttribute)
         {
-            return null;
+            // The value at the start of the range.
+            return _start.GetAttributeValue(idAttribute);
         }
 
 
