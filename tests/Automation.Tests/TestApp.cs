@@ -31,7 +31,7 @@ namespace AutomationTests
             if (msg == NativeMethods.WM_GETOBJECT && Root != null)
                 return AutomationInteropProvider.ReturnRawElementProvider(hwnd, wParam, lParam, Root);
             if (msg != NativeMethods.WM_NCHITTEST)
-                Messages.Add(msg.ToString("X") + " " + wParam.ToInt64().ToString("X") + " " + lParam.ToInt64().ToString("X"));
+                Messages.Add(msg.ToString("X") + " " + wParam.ToInt64().ToString("X") + " " + lParam.ToInt32().ToString("X"));
             return UnsafeNativeMethods.DefWindowProc(hwnd, msg, wParam, lParam);
         }
 
