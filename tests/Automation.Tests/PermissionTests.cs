@@ -1,5 +1,6 @@
 using System;
 using System.Security;
+using System.Security.Permissions;
 using System.Windows.Automation;
 using Xunit;
 
@@ -19,6 +20,19 @@ namespace AutomationTests
             Assert.False(both.IsSubsetOf(read));
             Assert.Equal(AutomationPermissionFlag.Read, ((AutomationPermission)both.Intersect(read)).Flags);
             Assert.Null(read.Intersect(write));
+        }
+
+        [Fact]
+        public void AttributeCreatesThePermissionAndCopiesKeepIt()
+        {
+            AutomationPermissionAttribute attribute = new AutomationPermissionAttribute(SecurityAction.Demand);
+            attribute.Flags = AutomationPermissionFlag.Input;
+            AutomationPermission permission = (AutomationPermission)attribute.CreatePermission();
+            Assert.Equal(AutomationPermissionFlag.Input, permission.Flags);
+            Assert.Equal(permission, permission.Copy());
+            permission.Demand();
+            ArgumentException e = Assert.Throws<ArgumentException>(() => permission.Union(new SecurityPermission(PermissionState.None)));
+            Assert.StartsWith("Argument must be of type AutomationPermission.", e.Message);
         }
 
         [Fact]
