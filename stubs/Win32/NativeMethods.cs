@@ -55,11 +55,9 @@ namespace MS.Win32
 
         public enum GetWindowCmd
         {
-            GW_HWNDFIRST = 0,
             GW_HWNDLAST = 1,
             GW_HWNDNEXT = 2,
             GW_HWNDPREV = 3,
-            GW_OWNER = 4,
             GW_CHILD = 5,
         }
 

@@ -48,13 +48,12 @@ namespace MS.Win32
                 {
                     found = w.Children.Count > 0 ? w.Children[0] : null;
                 }
-                else if (w.Parent != null && cmd != NativeMethods.GetWindowCmd.GW_OWNER)
+                else if (w.Parent != null)
                 {
                     System.Collections.Generic.List<Window> siblings = w.Parent.Children;
                     int i = siblings.IndexOf(w);
                     switch (cmd)
                     {
-                        case NativeMethods.GetWindowCmd.GW_HWNDFIRST: i = 0; break;
                         case NativeMethods.GetWindowCmd.GW_HWNDLAST: i = siblings.Count - 1; break;
                         case NativeMethods.GetWindowCmd.GW_HWNDNEXT: i++; break;
                         case NativeMethods.GetWindowCmd.GW_HWNDPREV: i--; break;

@@ -186,12 +186,6 @@ namespace MS.Internal.Automation
         internal EventListener EventListener { get { return _listener; } }
         internal bool OnDesktop { get { return _onDesktop; } }
 
-        // The handlers live as long as they are registered.
-        public override object InitializeLifetimeService()
-        {
-            return null;
-        }
-
         private RawElementServerWrapper _el;
         private Delegate _handler;
         private EventListener _listener;

@@ -116,14 +116,7 @@ namespace MS.Internal.Automation
             int processId;
             if (SafeNativeMethods.GetWindowThreadProcessId(hwnd, out processId) == 0)
                 return null;
-            try
-            {
-                return Path.GetFileName(Process.GetProcessById(processId).MainModule.FileName);
-            }
-            catch (Exception)
-            {
-                return null;
-            }
+            return Path.GetFileName(Process.GetProcessById(processId).MainModule.FileName);
         }
 
         private static readonly ArrayList _proxies = new ArrayList();
