@@ -13,7 +13,6 @@ namespace MS.Internal.Automation
                                        WrapObjectClientSide clientWrapper, WrapObjectServerSide serverWrapper)
         {
             _id = id;
-            _name = name;
             _properties = properties;
             _clientWrapper = clientWrapper;
             _serverWrapper = serverWrapper;
@@ -25,7 +24,6 @@ namespace MS.Internal.Automation
         internal WrapObjectServerSide ServerSideWrapper { get { return _serverWrapper; } }
 
         private AutomationPattern _id;
-        private string _name;
         private AutomationProperty[] _properties;
         private WrapObjectClientSide _clientWrapper;
         private WrapObjectServerSide _serverWrapper;

@@ -21,8 +21,6 @@ namespace MS.Internal.Automation
             _pattern = pattern;
             _getter = getter;
             _id = id;
-            _name = name;
-            _type = type;
             _allowNull = allowNull;
             _defaultValue = defaultValue;
             _allowPropertyOverride = allowPropertyOverride;
@@ -38,8 +36,6 @@ namespace MS.Internal.Automation
         private AutomationPattern _pattern;
         private AutomationPropertyGetter _getter;
         private AutomationProperty _id;
-        private string _name;
-        private Type _type;
         private bool _allowNull;
         private object _defaultValue;
         private bool _allowPropertyOverride;

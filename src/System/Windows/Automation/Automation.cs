@@ -46,7 +46,6 @@ namespace System.Windows.Automation
         /// </summary>
         public static void RegisterProxyDescriptions(ProxyDescription[] proxyDescriptions)
         {
-            Misc.ValidateArgumentNonNull(proxyDescriptions, "proxyDescriptions");
             AutomationPermission.Demand(AutomationPermissionFlag.Read);
             ProxyManager.RegisterProxies(proxyDescriptions);
         }
@@ -69,8 +68,6 @@ namespace System.Windows.Automation
 
         public static void AddAutomationEventHandler(AutomationEvent eventId, LogicalElement element, ScopeFlags scope, AutomationEventHandler eventHandler)
         {
-            Misc.ValidateArgumentNonNull(element, "element");
-            Misc.ValidateArgumentNonNull(eventHandler, "eventHandler");
             ClientEventManager.AddListener(element, eventHandler, new EventListener(eventId, scope));
         }
 
@@ -81,8 +78,6 @@ namespace System.Windows.Automation
 
         public static void AddAutomationPropertyChangedEventHandler(LogicalElement element, ScopeFlags scope, AutomationPropertyChangedEventHandler eventHandler, params AutomationProperty[] properties)
         {
-            Misc.ValidateArgumentNonNull(element, "element");
-            Misc.ValidateArgumentNonNull(eventHandler, "eventHandler");
             ClientEventManager.AddListener(element, eventHandler, new EventListener(LogicalElement.AutomationPropertyChangedEvent, scope, properties));
         }
 
@@ -93,8 +88,6 @@ namespace System.Windows.Automation
 
         public static void AddLogicalStructureChangedEventHandler(LogicalElement element, ScopeFlags scope, LogicalStructureChangedEventHandler eventHandler)
         {
-            Misc.ValidateArgumentNonNull(element, "element");
-            Misc.ValidateArgumentNonNull(eventHandler, "eventHandler");
             ClientEventManager.AddListener(element, eventHandler, new EventListener(LogicalElement.LogicalStructureChangedEvent, scope));
         }
 
@@ -106,7 +99,6 @@ namespace System.Windows.Automation
         // Focus changes anywhere on the desktop.
         public static void AddAutomationFocusChangedEventHandler(AutomationFocusChangedEventHandler eventHandler)
         {
-            Misc.ValidateArgumentNonNull(eventHandler, "eventHandler");
             ClientEventManager.AddListener(null, eventHandler, new EventListener(LogicalElement.AutomationFocusChangedEvent, ScopeFlags.AllElements));
         }
 
@@ -118,7 +110,6 @@ namespace System.Windows.Automation
         // Top-level windows opened and closed on the desktop.
         public static void AddTopLevelWindowEventHandler(TopLevelWindowEventHandler eventHandler)
         {
-            Misc.ValidateArgumentNonNull(eventHandler, "eventHandler");
             ClientEventManager.AddTopLevelWindowListener(eventHandler);
         }
 

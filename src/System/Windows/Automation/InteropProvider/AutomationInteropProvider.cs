@@ -28,14 +28,12 @@ namespace System.Windows.Automation.InteropProvider
             if (lParam.ToInt32() != AutomationComInteropProvider.RootObjectId)
                 return IntPtr.Zero;
 
-            Misc.ValidateArgumentNonNull(el, "el");
             Misc.GetServerPackageObjectPermission().Assert();
             return CrossProcessUtility.PackageObjectToIntPtr(RawElementServerWrapper.Wrap(el), ProxyManager.Signature, RawElementServerWrapper.Version);
         }
 
         public static LogicalElement LogicalElementFromLocalProvider(IRawElementProviderSimple localImpl)
         {
-            Misc.ValidateArgumentNonNull(localImpl, "localImpl");
             return LogicalElement.Wrap(RawElementServerWrapper.Wrap(localImpl));
         }
 
