@@ -42,6 +42,8 @@ namespace AutomationTests
             AutomationPermission copy = new AutomationPermission(AutomationPermissionFlag.NoFlags);
             copy.FromXml(permission.ToXml());
             Assert.Equal(permission.Flags, copy.Flags);
+            copy.FromXml(new AutomationPermission(AutomationPermissionFlag.NoFlags).ToXml());
+            Assert.Equal(AutomationPermissionFlag.NoFlags, copy.Flags);
         }
 
         [Fact]

@@ -36,6 +36,18 @@ namespace AutomationTests
             Assert.False(moved <= start);
             Assert.Equal("world", moved.GetText(100, _text.End));
             Assert.Equal("wor", moved.GetText(3, _text.End));
+
+            AutomationTextPointer copy = (AutomationTextPointer)moved.Clone();
+            copy.Move(TextPattern.CharacterUnit, -6, false, null);
+            Assert.Equal("world", moved.GetText(100, _text.End));
+            Assert.Equal(TextPointerGravity.Before, copy.Gravity);
+            copy.Gravity = TextPointerGravity.After;
+            Assert.Equal(TextPointerGravity.After, copy.Gravity);
+
+            _text.InsertionPointerPosition = moved;
+            Assert.Equal("world", _text.InsertionPointerPosition.GetText(100, _text.End));
+            Assert.True(_text.GetTextPointerAtPoint(new Point(3, 0)).ScrollIntoView());
+            Assert.Equal(3, _provider.Scrolled);
         }
 
         [Fact]
@@ -44,6 +56,10 @@ namespace AutomationTests
             AutomationTextPointer end = _text.Start;
             end.Move(TextPattern.CharacterUnit, 5, false, null);
             AutomationTextRange range = _text.CreateTextRange(_text.Start, end);
+            Assert.Equal("Hello", range.GetText(100));
+            AutomationTextRange copy = (AutomationTextRange)range.Clone();
+            copy.End.Move(TextPattern.CharacterUnit, -2, false, null);
+            Assert.Equal("Hel", copy.GetText(100));
             Assert.Equal("Hello", range.GetText(100));
             Assert.Throws<ArgumentOutOfRangeException>(() => range.GetText(-1));
             Assert.Equal(12.0, range.GetAttributeValue(TextPattern.FontSizeAttribute));
@@ -61,6 +77,8 @@ namespace AutomationTests
             AutomationTextRange[] ranges = selection.GetCurrentSelection();
             Assert.Single(ranges);
             Assert.Equal("world", ranges[0].GetText(100));
+            Assert.True(ranges[0].Start.ScrollIntoView());
+            Assert.Equal(6, _provider.Scrolled);
             Assert.Throws<ArgumentException>(() => selection.SetSelection(new[] { new TextPointerPair(from, null) }));
         }
 
@@ -68,6 +86,8 @@ namespace AutomationTests
         private class TextProvider : ITextInteropProvider
         {
             public readonly string Text;
+            public int Scrolled = -1;
+            private ITextPointerInteropProvider _caret;
             private TextPointerPair[] _selection = new TextPointerPair[0];
 
             public TextProvider(string text)
@@ -79,15 +99,15 @@ namespace AutomationTests
             public bool SetSelection(TextPointerPair[] selectionRanges) { _selection = selectionRanges; return true; }
             public bool AddRangeToSelection(TextPointerPair rangeToAdd) { return false; }
             public bool RemoveRangeFromSelection(TextPointerPair rangeToRemove) { return false; }
-            public ITextPointerInteropProvider GetTextPointerAtPoint(Point screenLocation) { return null; }
+            public ITextPointerInteropProvider GetTextPointerAtPoint(Point screenLocation) { return new TextPointer(this, (int)screenLocation.X); }
             public AutomationTextAttribute[] GetSupportedAttributes() { return new[] { TextPattern.FontSizeAttribute }; }
             public AutomationTextUnit[] GetSupportedTextUnits() { return new[] { TextPattern.CharacterUnit }; }
-            public bool ScrollIntoView(TextPointerPair textRange, bool alignToTop) { return false; }
+            public bool ScrollIntoView(TextPointerPair textRange, bool alignToTop) { Scrolled = ((TextPointer)textRange.Start).Position; return true; }
             public object GetInsertionPointerAttributeValue(AutomationTextAttribute idAttribute) { return null; }
             public Rect GetInsertionPointerBoundingRectangle() { return Rect.Empty; }
             public ITextPointerInteropProvider Start { get { return new TextPointer(this, 0); } }
             public ITextPointerInteropProvider End { get { return new TextPointer(this, Text.Length); } }
-            public ITextPointerInteropProvider InsertionPointerPosition { get { return Start; } set { } }
+            public ITextPointerInteropProvider InsertionPointerPosition { get { return _caret ?? Start; } set { _caret = value; } }
             public bool SupportsTextSelection { get { return true; } }
             public bool SupportsDisjointTextSelection { get { return false; } }
             public bool ReadOnly { get { return true; } }
@@ -99,6 +119,8 @@ namespace AutomationTests
         {
             private readonly TextProvider _text;
             private int _position;
+
+            public int Position { get { return _position; } }
 
             public TextPointer(TextProvider text, int position)
             {

@@ -284,9 +284,12 @@ namespace System.Windows.Automation
             else
             {
                 _flags = AutomationPermissionFlag.NoFlags;
-                foreach (SecurityElement child in se.Children)
+                if (se.Children != null)
                 {
-                    _flags |= (AutomationPermissionFlag)Enum.Parse(typeof(AutomationPermissionFlag), child.Tag);
+                    foreach (SecurityElement child in se.Children)
+                    {
+                        _flags |= (AutomationPermissionFlag)Enum.Parse(typeof(AutomationPermissionFlag), child.Tag);
+                    }
                 }
             }
         }

@@ -271,9 +271,7 @@ namespace System.Windows.Automation
         public object Clone()
         {
             MS.Internal.Automation.Misc.GetClientRemoteCallPermission(_textPointer, AutomationPermissionFlag.Read).Assert();        
-            // The clone wraps the same provider pointer object, so Move on the clone calls Move on
-            // the pointer shared with the original.
-            return new AutomationTextPointer(_textPointer, _text);
+            return new AutomationTextPointer((System.Windows.Automation.InteropProvider.ITextPointerInteropProvider)_textPointer.Clone(), _text);
         }
 
         /// <summary>
@@ -389,10 +387,11 @@ namespace System.Windows.Automation
         {
             get
             {
-                return TextPointerGravity.Before;
+                return _gravity;
             }
             set
             {
+                _gravity = value;
             }
         }
 
@@ -401,5 +400,7 @@ namespace System.Windows.Automation
         private System.Windows.Automation.InteropProvider.ITextPointerInteropProvider _textPointer;
 
         private System.Windows.Automation.InteropProvider.ITextInteropProvider _text;
+
+        private TextPointerGravity _gravity;
     }//End of Class
 } // namespace System.Windows.Automation

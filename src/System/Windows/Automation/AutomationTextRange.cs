@@ -42,10 +42,8 @@ namespace System.Windows.Automation
                 throw new ArgumentNullException("textPointerPair");
             }
 
-            // Pointers built from a pair use the one-argument constructor and hold no text
-            // provider. Only the range keeps it.
-            this._start = new AutomationTextPointer( textPointerPair.Start);
-            this._end   = new AutomationTextPointer( textPointerPair.End);
+            this._start = new AutomationTextPointer( textPointerPair.Start, text);
+            this._end   = new AutomationTextPointer( textPointerPair.End, text);
             this._text = text;
         }
 
@@ -54,8 +52,7 @@ namespace System.Windows.Automation
         /// </summary>
         public object Clone()
         {
-            // The clone shares the same pointer objects, so moving a pointer affects both ranges.
-            return new AutomationTextRange(_start, _end, _text);
+            return new AutomationTextRange((AutomationTextPointer)_start.Clone(), (AutomationTextPointer)_end.Clone(), _text);
         }
 
         /// <summary>

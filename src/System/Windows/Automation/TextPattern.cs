@@ -52,9 +52,7 @@ namespace System.Windows.Automation
         public AutomationTextPointer GetTextPointerAtPoint(Point screenLocation) 
         {
             MS.Internal.Automation.Misc.GetClientRemoteCallPermission(_text, AutomationPermissionFlag.Read).Assert();        
-            // Uses the one-argument AutomationTextPointer constructor, so this pointer, unlike
-            // those from Start and End, holds no text provider reference.
-            return new AutomationTextPointer(_text.GetTextPointerAtPoint(screenLocation));
+            return new AutomationTextPointer(_text.GetTextPointerAtPoint(screenLocation), _text);
         }
 
         /// <summary>
@@ -151,7 +149,11 @@ namespace System.Windows.Automation
                 return new AutomationTextPointer(textPointer, _text);
 
             } 
-            set {}
+            set
+            {
+                MS.Internal.Automation.Misc.GetClientRemoteCallPermission(_text, AutomationPermissionFlag.Read).Assert();
+                _text.InsertionPointerPosition = value.ITextPointer;
+            }
         }
 
         /// <summary>
