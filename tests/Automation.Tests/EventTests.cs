@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Automation.ComInteropProvider;
 using System.Windows.Automation.InteropProvider;
+using MS.Win32;
 using Xunit;
 
 namespace AutomationTests
@@ -73,6 +74,32 @@ namespace AutomationTests
                 Assert.False(AutomationInteropProvider.ClientsAreListening);
                 AutomationInteropProvider.RaiseAutomationEvent(InvokePattern.InvokedEvent, app.Root.Children[0], args);
                 Assert.Single(calls.Wait(1));
+
+                // On the desktop's root element, and on a bare window around a window with a provider
+                Automation.AddAutomationEventHandler(InvokePattern.InvokedEvent, LogicalElement.RootElement, ScopeFlags.Element | ScopeFlags.Descendants, handler);
+                Assert.True(AutomationInteropProvider.ClientsAreListening);
+                AutomationInteropProvider.RaiseAutomationEvent(InvokePattern.InvokedEvent, app.Root.Children[0].Children[0], args);
+                seen = calls.Wait(2);
+                Assert.Equal(2, seen.Count);
+                Assert.Equal(one.FirstChild, seen[1].Key);
+                Automation.RemoveAutomationEventHandler(InvokePattern.InvokedEvent, LogicalElement.RootElement, handler);
+                Assert.False(AutomationInteropProvider.ClientsAreListening);
+
+                IntPtr bare = UnsafeNativeMethods.CreateWindowEx(0, "Bare", "Bare", NativeMethods.WS_VISIBLE, 300, 300, 200, 200, IntPtr.Zero, UnsafeNativeMethods.DefWindowProc);
+                using (TestApp inner = new TestApp("TestWindow", 310, 310, 100, 100, bare))
+                {
+                    inner.Root.Add("In", new Rect(320, 320, 10, 10));
+                    Automation.AddAutomationEventHandler(InvokePattern.InvokedEvent, LogicalElement.FromHandle(bare), ScopeFlags.Descendants, handler);
+                    AutomationInteropProvider.RaiseAutomationEvent(InvokePattern.InvokedEvent, inner.Root.Children[0], args);
+                    seen = calls.Wait(3);
+                    Assert.Equal(3, seen.Count);
+                    Assert.Equal(inner.Element.FirstChild, seen[2].Key);
+                    Automation.RemoveAllEventHandlers();
+                    Assert.False(AutomationInteropProvider.ClientsAreListening);
+                    AutomationInteropProvider.RaiseAutomationEvent(InvokePattern.InvokedEvent, inner.Root.Children[0], args);
+                    Assert.Equal(3, calls.Wait(3).Count);
+                }
+                UnsafeNativeMethods.DestroyWindow(bare);
             }
         }
 

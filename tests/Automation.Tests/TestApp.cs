@@ -19,10 +19,10 @@ namespace AutomationTests
         public readonly List<string> Messages = new List<string>();
         private readonly WndProc _proc;
 
-        public TestApp(string className = "TestWindow", int x = 100, int y = 100, int width = 400, int height = 300)
+        public TestApp(string className = "TestWindow", int x = 100, int y = 100, int width = 400, int height = 300, IntPtr parent = default(IntPtr))
         {
             _proc = WindowProc;
-            Hwnd = UnsafeNativeMethods.CreateWindowEx(0, className, "Test window", NativeMethods.WS_VISIBLE, x, y, width, height, IntPtr.Zero, _proc);
+            Hwnd = UnsafeNativeMethods.CreateWindowEx(0, className, "Test window", NativeMethods.WS_VISIBLE, x, y, width, height, parent, _proc);
             Root = new TestElement(Hwnd, null, "Root", new Rect(x, y, width, height));
         }
 

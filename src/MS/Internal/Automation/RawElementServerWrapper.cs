@@ -684,20 +684,22 @@ namespace MS.Internal.Automation
         public bool EventAdded(EventListener eventListener, EventListenerClientSide eventCallback)
         {
             bool supported = false;
+            bool hasContext = false;
             
             try
             {
-                // The host hwnd provider is skipped so its context does not register a second
-                // listener for the same element. The result is true if any context accepted the
-                // listener.
+                // The host hwnd provider, always the last one, is skipped when another provider
+                // has a context, so that no second listener is registered for the same element;
+                // otherwise its context takes the listener. The result is true if any context
+                // accepted the listener.
                 for (int i = 0; i < _pcount; i++)
                 {
-                    // skip the host hwnd provider
-                    if (GetPType(i) != ProviderRole.HostHwnd)
+                    if (GetPType(i) != ProviderRole.HostHwnd || !hasContext)
                     {
                         IRawElementContextProvider context = GetP(i).Context;
                         if (context != null)
                         {
+                            hasContext = true;
                             ContextServerWrapper ctx = ContextServerWrapper.Wrap(context);
 
                             if(ctx.EventAdded(this, eventListener, eventCallback))
@@ -717,15 +719,18 @@ namespace MS.Internal.Automation
         // Remove a specific or all listeners for the specified event on this element.
         public void EventRemoved(AutomationEvent eventId, EventListenerClientSide eventCallback, AutomationProperty[] properties)
         {
+            bool hasContext = false;
             try
             {
+                // The same contexts as in EventAdded give the listener back.
                 for (int i = 0; i < _pcount; i++)
                 {
-                    if (GetPType(i) != ProviderRole.HostHwnd)
+                    if (GetPType(i) != ProviderRole.HostHwnd || !hasContext)
                     {
                         IRawElementContextProvider context = GetP(i).Context;
                         if (context != null)
                         {
+                            hasContext = true;
                             ContextServerWrapper ctx = ContextServerWrapper.Wrap(context);
                             ctx.EventRemoved(this, eventId, eventCallback, properties);
                         }
