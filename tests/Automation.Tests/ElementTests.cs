@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Automation.ComInteropProvider;
@@ -39,6 +43,55 @@ namespace AutomationTests
                 Assert.Equal("Root", Name(el));
                 Assert.Equal("TestWindow", el.GetPropertyValue(LogicalElement.ClassNameProperty));
                 Assert.Throws<ArgumentException>(() => LogicalElement.FromHandle(IntPtr.Zero));
+            }
+        }
+
+        [Fact]
+        public void FromHandleReadsNoObjectButAnElementReference()
+        {
+            // The window answers with a real answer's header over another serialized object.
+            WndProc proc = delegate (IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
+            {
+                if (msg != NativeMethods.WM_GETOBJECT || lParam.ToInt32() != AutomationComInteropProvider.RootObjectId)
+                    return UnsafeNativeMethods.DefWindowProc(hwnd, msg, wParam, lParam);
+                IntPtr real = new IntPtr(AutomationInteropProvider.ReturnRawElementProvider(hwnd, wParam, lParam, new TestElement(hwnd, null, "Real", Rect.Empty)).ToInt32() << 1);
+                int[] header = new int[3];
+                IntPtr view = UnsafeNativeMethods.MapViewOfFileEx(real, UnsafeNativeMethods.FILE_MAP_READ, 0, 0, (IntPtr)12, IntPtr.Zero);
+                Marshal.Copy(view, header, 0, 2);
+                UnsafeNativeMethods.UnmapViewOfFile(view);
+                UnsafeNativeMethods.CloseHandle(real);
+
+                MemoryStream data = new MemoryStream();
+                new BinaryFormatter().Serialize(data, new Payload());
+                header[2] = (int)data.Length;
+                IntPtr mapping = UnsafeNativeMethods.CreateFileMapping(UnsafeNativeMethods.INVALID_HANDLE_VALUE, IntPtr.Zero, UnsafeNativeMethods.PAGE_READWRITE, 0, (uint)(12 + data.Length), null);
+                view = UnsafeNativeMethods.MapViewOfFileEx(mapping, UnsafeNativeMethods.FILE_MAP_WRITE, 0, 0, (IntPtr)(12 + data.Length), IntPtr.Zero);
+                Marshal.Copy(header, 0, view, 3);
+                Marshal.Copy(data.ToArray(), 0, view + 12, (int)data.Length);
+                UnsafeNativeMethods.UnmapViewOfFile(view);
+                return new IntPtr(mapping.ToInt32() >> 1);
+            };
+            IntPtr window = UnsafeNativeMethods.CreateWindowEx(0, "Forged", "forged", NativeMethods.WS_VISIBLE, 600, 100, 50, 50, IntPtr.Zero, proc);
+            try
+            {
+                Assert.Throws<SerializationException>(() => LogicalElement.FromHandle(window));
+                Assert.False(Payload.Read);
+            }
+            finally
+            {
+                UnsafeNativeMethods.DestroyWindow(window);
+            }
+        }
+
+        [Serializable]
+        private class Payload
+        {
+            public static bool Read;
+
+            [OnDeserialized]
+            private void OnRead(StreamingContext context)
+            {
+                Read = true;
             }
         }
 

@@ -63,6 +63,8 @@ namespace AutomationTests
             Input.SendKeyboardInput(Key.B, false);
             // up now, but pressed since the last read
             Assert.False(Input.GetAsyncKeyState(Key.B));
+            // up and not pressed since the last read
+            Assert.False(Input.GetAsyncKeyState(Key.B));
         }
     }
 }

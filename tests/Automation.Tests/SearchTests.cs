@@ -51,6 +51,9 @@ namespace AutomationTests
                 Assert.Equal(new[] { "One", "Two", "Three" }, Names(Searcher(app, new OrCondition(invokable, helpX)).FindAll()));
                 Assert.Equal(new[] { "Root", "One" }, Names(Searcher(app, new NotCondition(helpX)).FindAll()));
                 Assert.Null(Searcher(app, new PropertyCondition(LogicalElement.NameProperty, "none")).FindFirst());
+                // an element value is matched by its runtime id with flags too
+                Condition childOfRoot = new PropertyCondition(LogicalElement.ParentProperty, app.Element, 0);
+                Assert.Equal(new[] { "One", "Two", "Three" }, Names(Searcher(app, childOfRoot).FindAll()));
             }
         }
 

@@ -36,6 +36,9 @@ namespace AutomationTests
             Assert.False(moved <= start);
             Assert.Equal("world", moved.GetText(100, _text.End));
             Assert.Equal("wor", moved.GetText(3, _text.End));
+            Assert.Equal("world", moved.GetText(100, null));
+            Assert.Null(moved.FindAttributeValue(TextPattern.FontSizeAttribute, 20.0, true, null));
+            Assert.False(moved.Equals("world"));
 
             AutomationTextPointer copy = (AutomationTextPointer)moved.Clone();
             copy.Move(TextPattern.CharacterUnit, -6, false, null);
@@ -48,6 +51,8 @@ namespace AutomationTests
             Assert.Equal("world", _text.InsertionPointerPosition.GetText(100, _text.End));
             Assert.True(_text.GetTextPointerAtPoint(new Point(3, 0)).ScrollIntoView());
             Assert.Equal(3, _provider.Scrolled);
+            // a pointer made without its text provider cannot scroll
+            Assert.False(new AutomationTextPointer(new TextPointer(_provider, 1)).ScrollIntoView());
         }
 
         [Fact]
@@ -147,7 +152,7 @@ namespace AutomationTests
 
             public string GetText(int maxLength, ITextPointerInteropProvider limit)
             {
-                int end = Math.Min(((TextPointer)limit)._position, _position + maxLength);
+                int end = Math.Min(limit == null ? _text.Text.Length : ((TextPointer)limit)._position, _position + maxLength);
                 return _text.Text.Substring(_position, end - _position);
             }
 

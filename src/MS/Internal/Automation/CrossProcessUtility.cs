@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Permissions;
@@ -94,6 +95,8 @@ namespace MS.Internal.Automation
         {
             Stream newStm = new MemoryStream(ba);
             BinaryFormatter formatter = new BinaryFormatter();
+            // the bytes come from another process: only an ObjRef and the remoting types it holds are read
+            formatter.Binder = new ObjRefBinder();
             Object o = formatter.Deserialize(newStm);
             newStm.Close();
 
@@ -105,6 +108,20 @@ namespace MS.Internal.Automation
 
             // otherwise, just return the value
             return o;
+        }
+
+        // refuses every type outside the remoting namespaces that an ObjRef is made of
+        private sealed class ObjRefBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = typeof(ObjRef).Assembly.GetType(typeName, false);
+                if (type == null || (type.Namespace != "System.Runtime.Remoting" && type.Namespace != "System.Runtime.Remoting.Channels"))
+                {
+                    throw new SerializationException(typeName);
+                }
+                return type;
+            }
         }
 
         // internal container for native header
@@ -167,6 +184,7 @@ namespace MS.Internal.Automation
             IntPtr view = UnsafeNativeMethods.MapViewOfFileEx(hMapping, UnsafeNativeMethods.FILE_MAP_READ, 0, 0, (IntPtr)headerSize, IntPtr.Zero);
             if (view == IntPtr.Zero)
             {
+                UnsafeNativeMethods.CloseHandle(hMapping);
                 return null;
             }
 
@@ -179,6 +197,7 @@ namespace MS.Internal.Automation
             // verify signature, version
             if (header._signature != signature)
             {
+                UnsafeNativeMethods.CloseHandle(hMapping);
                 return null;
             }
             // verify that we understand this remote version.
@@ -194,6 +213,7 @@ namespace MS.Internal.Automation
             view = UnsafeNativeMethods.MapViewOfFileEx(hMapping, UnsafeNativeMethods.FILE_MAP_READ, 0, 0, (IntPtr)(dataLength + headerSize), IntPtr.Zero);
             if (view == IntPtr.Zero)
             {
+                UnsafeNativeMethods.CloseHandle(hMapping);
                 return null;
             }
 

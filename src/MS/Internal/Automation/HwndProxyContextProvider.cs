@@ -86,6 +86,13 @@ namespace MS.Internal.Automation
                     return null;
                 }
 
+                // No deeper child holds the point, so this window is the final hit.
+                if (nextHwnd == parentHwnd)
+                {
+                    done = true;
+                    return HwndProxyElementProvider.Wrap(nextHwnd);
+                }
+
                 // A proxy or native provider for the window ends the walk with done false, so the
                 // caller goes on searching inside that provider.
                 RawElementServerWrapper prov = ProxyManager.ProxyOrNativeProviderFromHwnd(nextHwnd, 0);
@@ -105,13 +112,6 @@ namespace MS.Internal.Automation
                         done = false;
                         return prov;
                     }
-                }
-
-                // No deeper child holds the point, so this window is the final hit.
-                if (nextHwnd == parentHwnd)
-                {
-                    done = true;
-                    return HwndProxyElementProvider.Wrap(nextHwnd);
                 }
 
                 parentHwnd = nextHwnd;

@@ -1133,10 +1133,9 @@ namespace MS.Internal.Automation
                 skip = true;
                 wrapper2 = Wrap(provider);
             } while (provider is HwndProxyElementProvider && wrapper2.IsNavigationOverridden());
-            // Returns the last provider visited, freshly wrapped. When the sibling walk ran out
-            // this is the element the walk stopped on, not null, because only wrapper2 is cleared
-            // on that path and the caller never sees wrapper2.
-            return Wrap(provider);
+            // The first element not repositioned by an override, or null when the sibling walk ran
+            // out.
+            return wrapper2;
         }
 
         private static bool CompareProviderTypes(IRawElementProvider p1, IRawElementProvider p2) 

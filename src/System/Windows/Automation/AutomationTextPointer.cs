@@ -248,8 +248,9 @@ namespace System.Windows.Automation
             }
 
             // Equality is positional, as with ==. An argument that is not an AutomationTextPointer
-            // throws InvalidCastException from the cast.
-            if ( Compare(((AutomationTextPointer)textPointer).ITextPointer) == ( int  )TextPointerComparison.EqualTo )
+            // is not equal.
+            AutomationTextPointer other = textPointer as AutomationTextPointer;
+            if ( other != null && Compare(other.ITextPointer) == ( int  )TextPointerComparison.EqualTo )
             {
               return true;
 
@@ -307,8 +308,8 @@ namespace System.Windows.Automation
         {            
             MS.Internal.Automation.Misc.GetClientRemoteCallPermission(_textPointer, AutomationPermissionFlag.Read).Assert();        
 
-            // The limit's provider pointer is passed, not the wrapper.
-            System.Windows.Automation.InteropProvider.ITextPointerInteropProvider found = _textPointer.FindAttributeValue(attribute, value, forward, limit.ITextPointer);
+            // The limit's provider pointer is passed, not the wrapper; a null limit is passed as null.
+            System.Windows.Automation.InteropProvider.ITextPointerInteropProvider found = _textPointer.FindAttributeValue(attribute, value, forward, limit == null ? null : limit.ITextPointer);
 
             if (found == null)
             {
@@ -339,7 +340,7 @@ namespace System.Windows.Automation
                 throw new ArgumentOutOfRangeException("maxLength", SR.Get(SRID.MaxLengthMustBeGTEZero));
             }
 
-            return _textPointer.GetText(maxLength, limit.ITextPointer);
+            return _textPointer.GetText(maxLength, limit == null ? null : limit.ITextPointer);
         }
 
         /// <summary>
@@ -363,9 +364,9 @@ namespace System.Windows.Automation
         {
             MS.Internal.Automation.Misc.GetClientRemoteCallPermission(_textPointer, AutomationPermissionFlag.Write).Assert();        
             // The pair uses this pointer for both ends, giving a zero-length range that always
-            // aligns to top.
+            // aligns to top. A pointer made without its text provider cannot scroll.
             System.Windows.Automation.InteropProvider.TextPointerPair textPointerPair = new System.Windows.Automation.InteropProvider.TextPointerPair(this._textPointer, this._textPointer);
-            return _text.ScrollIntoView(textPointerPair, true);
+            return _text != null && _text.ScrollIntoView(textPointerPair, true);
         }
         
         /// <summary>

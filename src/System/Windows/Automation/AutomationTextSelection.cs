@@ -43,8 +43,8 @@ namespace System.Windows.Automation
             }
 
             // Only the first pair's endpoints are checked. Later pairs go to the provider
-            // unchecked.
-            if (rangeToSelect[0].Start == null || rangeToSelect[0].End == null)
+            // unchecked, and an empty array goes as it is.
+            if (rangeToSelect.Length > 0 && (rangeToSelect[0].Start == null || rangeToSelect[0].End == null))
             {
                 throw new ArgumentException("", "rangeToSelect");
             }

@@ -217,13 +217,8 @@ namespace System.Windows.Automation
             
             int toggle = UnsafeNativeMethods.GetAsyncKeyState(virtualKey);
 
-            if(toggle == 0)
-            {
-                throw new InvalidOperationException(
-                    SR.Get(SRID.GetAsyncKeyStateFailed));
-            }
-
-            // key is pressed only if the value is negative
+            // key is pressed only if the value is negative; zero is a key that is up and was not
+            // pressed since the last query
             return toggle<0;
         }
 

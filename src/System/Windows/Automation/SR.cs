@@ -11,7 +11,6 @@ namespace System.Windows.Automation
         ArgumentMustBeOfTypeAutomationPermission,
         ClassAttributeIsNotOfType0,
         ElementMustBeADescendant,
-        GetAsyncKeyStateFailed,
         HwndMustBeNonNULL,
         IgnoreCaseRequiresString,
         InvalidOperation_ContextProvider,

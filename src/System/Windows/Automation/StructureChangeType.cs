@@ -18,6 +18,6 @@ namespace System.Windows.Automation
     /// <summary>The order of children is changed.</summary>
         ChildrenArranged,
     /// <summary>The order of children is changed.</summary>
-        ChildrenReordered,
+        ChildrenReordered = ChildrenArranged,
     }
 }

@@ -55,12 +55,10 @@ namespace System.Windows.Automation.Searcher
         }
 
         /// <summary>
-        /// This overload does not convert element values, so _isElementRef stays false and such a
-        /// value is compared with Equals.
+        /// Converts element values as the overload without flags does.
         /// </summary>
-        public PropertyCondition(AutomationProperty property, object val, PropertyConditionFlags flags)
+        public PropertyCondition(AutomationProperty property, object val, PropertyConditionFlags flags) : this(property, val)
         {
-            Misc.ValidateArgumentNonNull(property, "property");
             if ((flags & PropertyConditionFlags.IgnoreCase) != 0)
             {
                 // IgnoreCase is allowed only with string values, since only strings are compared
@@ -68,8 +66,6 @@ namespace System.Windows.Automation.Searcher
                 Misc.ValidateArgument(val is string, SRID.IgnoreCaseRequiresString);
             }
 
-            _property = property;
-            _val = val;
             _flags = flags;
         }
 
