@@ -67,6 +67,7 @@ namespace AutomationTests
             Assert.Equal("Hel", copy.GetText(100));
             Assert.Equal("Hello", range.GetText(100));
             Assert.Throws<ArgumentOutOfRangeException>(() => range.GetText(-1));
+            Assert.False(new AutomationTextRange(_text.Start, end, null).ScrollIntoView(true));
             Assert.Equal(12.0, range.GetAttributeValue(TextPattern.FontSizeAttribute));
             Assert.Equal(14.0, _text.CreateTextRange(end, _text.End).GetAttributeValue(TextPattern.FontSizeAttribute));
         }

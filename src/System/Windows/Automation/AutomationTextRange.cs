@@ -82,8 +82,9 @@ namespace System.Windows.Automation
         public bool ScrollIntoView(bool alignToTop)
         {
             System.Windows.Automation.InteropProvider.TextPointerPair textPointerPair = new System.Windows.Automation.InteropProvider.TextPointerPair(this._start.ITextPointer, this._end.ITextPointer);
-            // Scrolls through the range's own text provider, not the pointers'.
-            return _text.ScrollIntoView(textPointerPair, alignToTop);
+            // Scrolls through the range's own text provider, not the pointers'; a range made
+            // without one cannot scroll.
+            return _text != null && _text.ScrollIntoView(textPointerPair, alignToTop);
         }
 
         /// <summary>
