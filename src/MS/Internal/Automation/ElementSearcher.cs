@@ -211,7 +211,7 @@ namespace MS.Internal.Automation
             if (doChildren)
             {
                 // Makes sure the read assert for remote children is made at most once per parent.
-                bool nunitsClientPermissionAssertGranted = false;
+                bool clientPermissionAssertGranted = false;
                 // A maxDepth of 0 keeps only the root, since its children are reached with
                 // currentDepth equal to 1.
                 if ((param._maxDepth == -1) || (currentDepth <= param._maxDepth))
@@ -261,10 +261,10 @@ namespace MS.Internal.Automation
 
                         if (Misc.IsRemoteObject(child))
                         {
-                            if (!nunitsClientPermissionAssertGranted)
+                            if (!clientPermissionAssertGranted)
                             {
                                 Misc.GetClientRemoteCallPermission(AutomationPermissionFlag.Read).Assert();
-                                nunitsClientPermissionAssertGranted = true;
+                                clientPermissionAssertGranted = true;
                             }
                             // Remote subtrees are searched in their own domain and their results
                             // merged, so a single search does not make one cross-domain call per
