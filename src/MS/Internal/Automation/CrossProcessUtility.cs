@@ -367,7 +367,7 @@ namespace MS.Internal.Automation
         {
             get
             {
-                return ((IChannelSinkBase)_sink).Properties;
+                return _sink.Properties;
             }
         }
 

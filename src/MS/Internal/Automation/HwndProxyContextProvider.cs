@@ -131,7 +131,7 @@ namespace MS.Internal.Automation
                 if (rawElStartingPoint is RawElementProviderWrapper)
                 {
                     // Unwrap on the client side
-                    rawElStartingPoint = ((LockBox)((IRawElementProvider)rawElStartingPoint).BaseRawElementProvider).Unwrap();
+                    rawElStartingPoint = ((LockBox)rawElStartingPoint.BaseRawElementProvider).Unwrap();
                 }
 
                 // Any other provider type throws InvalidCastException; only window elements of
@@ -226,7 +226,7 @@ namespace MS.Internal.Automation
         {
             // Packs the low 16 bits of l and the bits of h into one value; MAKELPARAM(100, 200)
             // gives 0x00C80064.
-            return new IntPtr(((int)h << 16) | ((int)l & 0xFFFF));
+            return new IntPtr((h << 16) | (l & 0xFFFF));
         }
 
         // NOTE: can return 0 or the parent hwnd.

@@ -25,7 +25,7 @@ namespace MS.Internal.Automation
         // The element of a window.
         internal static RawElementServerWrapper RawElementFromHwnd(NativeMethods.HWND hwnd, int idChild)
         {
-            return RawElementServerWrapper.Wrap((IRawElementProvider)new HwndProxyElementProvider(hwnd));
+            return RawElementServerWrapper.Wrap(new HwndProxyElementProvider(hwnd));
         }
 
         // The window's own provider, else a registered proxy for it, else null.

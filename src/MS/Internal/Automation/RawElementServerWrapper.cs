@@ -236,7 +236,7 @@ namespace MS.Internal.Automation
             // LockBox is unwrapped before the type checks so a boxed server wrapper or hwnd proxy
             // is recognised.
             if (el is LockBox)
-                el = (IRawElementProvider)((LockBox)el).Unwrap();
+                el = ((LockBox)el).Unwrap();
 
             // Wrapping is idempotent, and a LockBox is unwrapped first so the inner provider is
             // classified.
@@ -273,7 +273,7 @@ namespace MS.Internal.Automation
                 // on it.
                 IRawElementProvider hostProvider = el.BaseRawElementProvider;
                 if (hostProvider is LockBox)
-                    hostProvider = (IRawElementProvider)((LockBox)hostProvider).Unwrap();
+                    hostProvider = ((LockBox)hostProvider).Unwrap();
                 // The cast throws if a provider's base element is anything other than an hwnd
                 // proxy.
                 if (hostProvider != null)

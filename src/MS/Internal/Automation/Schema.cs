@@ -813,7 +813,7 @@ namespace MS.Internal.Automation
                 "NativeWindowHandle",
                 typeof(int),
                 false,
-                (int) 0),
+                0),
 
             // Value pattern properties
 

@@ -47,7 +47,7 @@ namespace System.Windows.Automation
         public static bool operator < (AutomationTextPointer tp1, AutomationTextPointer tp2)
         {
             // Mostly just args checks, but we need something like this to avoid spurious compiler warnings
-            object val1 = (object) tp1, val2 = (object) tp2;
+            object val1 = tp1, val2 = tp2;
 
             //If both are null, or both are same instance, return false.
             if (val1 == val2)
@@ -83,7 +83,7 @@ namespace System.Windows.Automation
         public static bool operator >  (AutomationTextPointer tp1, AutomationTextPointer tp2)
         {
             // Mostly just args checks, but we need something like this to avoid spurious compiler warnings
-            object val1 = (object) tp1, val2 = (object) tp2;
+            object val1 = tp1, val2 = tp2;
 
             //If both are null, or both are same instance, return false.
             if (val1 == val2)
@@ -116,7 +116,7 @@ namespace System.Windows.Automation
         public static bool operator <= (AutomationTextPointer tp1, AutomationTextPointer tp2)
         {
             // Mostly just args checks, but we need something like this to avoid spurious compiler warnings
-            object val1 = (object) tp1, val2 = (object) tp2;
+            object val1 = tp1, val2 = tp2;
             //If both are null, or both are same instance, return true.
             if (val1 == val2)
             {
@@ -151,7 +151,7 @@ namespace System.Windows.Automation
         public static bool operator >= (AutomationTextPointer tp1, AutomationTextPointer tp2)
         {
             // Mostly just args checks, but we need something like this to avoid spurious compiler warnings
-            object val1 = (object) tp1, val2 = (object) tp2;
+            object val1 = tp1, val2 = tp2;
 
             //If both are null, or both are same instance, return true.
             if (val1 == val2)
@@ -185,7 +185,7 @@ namespace System.Windows.Automation
         public static bool operator == (AutomationTextPointer tp1, AutomationTextPointer tp2)
         {
             // Mostly just args checks, but we need something like this to avoid spurious compiler warnings
-            object val1 = (object) tp1, val2 = (object) tp2;
+            object val1 = tp1, val2 = tp2;
 
             //If both are null, or both are same instance, return true.
             if (val1 == val2)
@@ -215,7 +215,7 @@ namespace System.Windows.Automation
         public static bool operator != (AutomationTextPointer tp1, AutomationTextPointer tp2)
         {
             // Mostly just args checks, but we need something like this to avoid spurious compiler warnings
-            object val1 = (object) tp1, val2 = (object) tp2;
+            object val1 = tp1, val2 = tp2;
 
             //If both are null, or both are same instance, return false.
             if (val1 == val2)

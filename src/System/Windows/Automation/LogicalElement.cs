@@ -151,8 +151,7 @@ namespace System.Windows.Automation
             object val = _el.GetPropertyValue(idProp);
             // Raw values such as element references are converted into client-side types, which is
             // how the navigation properties come back as LogicalElement.
-            object wrapVal = Misc.WrapPropertyOnLogicalClientSide(val);
-            return wrapVal;
+            return Misc.WrapPropertyOnLogicalClientSide(val);
         }
 
         /// <summary>
@@ -445,7 +444,7 @@ namespace System.Windows.Automation
             int hwnd = el.IsRemoteHwndProxy(SafeNativeMethods.GetCurrentProcessId());
             if (hwnd != 0)
             {
-                el = RawElementServerWrapper.Wrap((IRawElementProvider) new HwndProxyElementProvider(NativeMethods.HWND.Cast(new IntPtr(hwnd))));
+                el = RawElementServerWrapper.Wrap(new HwndProxyElementProvider(NativeMethods.HWND.Cast(new IntPtr(hwnd))));
             }
 
             return new LogicalElement(el);

@@ -36,7 +36,7 @@ namespace System.Windows.Automation
             {
                 // Identifiers are compared by reference, so only the same AutomationProperty
                 // instance that was requested will match.
-                if (_param._requestOpcodes[i] == ElementSearcher.RequestOpcode.Property && (object)_param._requestIdentifiers[i] == (object)property)
+                if (_param._requestOpcodes[i] == ElementSearcher.RequestOpcode.Property && _param._requestIdentifiers[i] == property)
                     return _elementData[i];
             }
             // A property that was never requested throws rather than returning null, so a null
@@ -56,7 +56,7 @@ namespace System.Windows.Automation
             {
                 // A pattern requested only as present does not satisfy this lookup, because the
                 // opcode must also match.
-                if (_param._requestOpcodes[i] == ElementSearcher.RequestOpcode.Pattern && (object)_param._requestIdentifiers[i] == (object)pattern)
+                if (_param._requestOpcodes[i] == ElementSearcher.RequestOpcode.Pattern && _param._requestIdentifiers[i] == pattern)
                     return _elementData[i];
             }
             throw new InvalidOperationException(SR.Get(SRID.NodeDataItemNotRequested));
@@ -72,7 +72,7 @@ namespace System.Windows.Automation
             {
                 // The stored value is unboxed to bool, so the value at this position must be a
                 // boxed bool.
-                if (_param._requestOpcodes[i] == ElementSearcher.RequestOpcode.PatternPresent && (object)_param._requestIdentifiers[i] == (object)pattern)
+                if (_param._requestOpcodes[i] == ElementSearcher.RequestOpcode.PatternPresent && _param._requestIdentifiers[i] == pattern)
                     return (bool)_elementData[i];
             }
             throw new InvalidOperationException(SR.Get(SRID.NodeDataItemNotRequested));

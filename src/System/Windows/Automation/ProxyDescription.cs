@@ -32,7 +32,7 @@ namespace System.Windows.Automation
                 _className = null;
             }
             // This overload always leaves the flags at zero and the image name null.
-            _flags = (ProxyFlags)0;
+            _flags = 0;
             _imageName = null;
             _proxyFactoryCallback = proxyFactoryCallback;
         }

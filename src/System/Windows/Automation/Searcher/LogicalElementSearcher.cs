@@ -94,9 +94,7 @@ namespace System.Windows.Automation.Searcher
 
             WrapPropertiesInPlace(_param, results);
 
-            TreeStructureNode root = InflateTree(results._treeStructure, results._requestedData, _param);
-
-            return root;
+            return InflateTree(results._treeStructure, results._requestedData, _param);
         }
 
         ///<summary> 
@@ -185,9 +183,7 @@ namespace System.Windows.Automation.Searcher
                 _param._requestIdentifiers = null;
             }
 
-            MS.Internal.Automation.ElementSearcher.SearchResults results = MS.Internal.Automation.ElementSearcher.Search(_root.RawElementServerSide, _param);
-            
-            return results;
+            return MS.Internal.Automation.ElementSearcher.Search(_root.RawElementServerSide, _param);
         }
 
         private static TreeStructureNode InflateTree(string treeDescription, object[][] properties, MS.Internal.Automation.ElementSearcher.SearchParams param)
