@@ -1098,7 +1098,7 @@ namespace System.Windows.Automation
         /// <summary>
         /// Pattern that exposes the properties of a control that has a range of values.For example, a slider.
         /// </summary>
-        public static readonly AutomationPattern Pattern = AutomationPattern.Register("RangeValue");
+        public static new readonly AutomationPattern Pattern = AutomationPattern.Register("RangeValue");
 
         /// <summary>
         /// Property
@@ -1148,7 +1148,7 @@ namespace System.Windows.Automation
         /// <remarks>
         ///   This method is used by LogicalElement to construct the pattern on demand
         /// </remarks>
-        internal static object Wrap(LogicalElement el, object target)
+        internal static new object Wrap(LogicalElement el, object target)
         {
             return new RangeValuePattern(el, (UmsProvider.IRangeValueInteropProvider)target);
         }

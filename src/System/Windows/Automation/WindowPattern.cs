@@ -217,10 +217,10 @@ namespace System.Windows.Automation
 
 
         /// <summary>
-        /// Hides the base Wrap with new and casts the target, so a target that does not implement
-        /// IWindowInteropProvider throws InvalidCastException here.
+        /// Casts the target, so a target that does not implement IWindowInteropProvider throws
+        /// InvalidCastException here.
         /// </summary>
-        internal new static object Wrap(LogicalElement el, object target)
+        internal static object Wrap(LogicalElement el, object target)
 
         {
             return new WindowPattern(el, (IWindowInteropProvider)target);

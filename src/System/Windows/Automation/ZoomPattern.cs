@@ -104,7 +104,7 @@ namespace System.Windows.Automation
         /// The cast fails with InvalidCastException if the target does not implement
         /// IZoomInteropProvider.
         /// </summary>
-        internal new static object Wrap(LogicalElement el, object target)
+        internal static object Wrap(LogicalElement el, object target)
         {
             return new ZoomPattern(el, (IZoomInteropProvider)target);
         }
